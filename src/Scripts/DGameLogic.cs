@@ -297,6 +297,7 @@ public class DGameLogic : MonoBehaviour
         CanvasDialogGameOver.SetActive(true);
         CanvasGameWin.SetActive(false);
         DEnemy.instance.EndFightMode();
+        GameOverMode = true;
 
         seconds = 100.00f;
         if (Advertisement.IsReady())
@@ -375,6 +376,7 @@ public class DGameLogic : MonoBehaviour
         DEnemy.instance.EndFightMode();
 
         DEnemy.instance.EnemyDie();
+        GameWinMode = true;
 
         seconds = 100.00f;
 

@@ -154,6 +154,7 @@ public class MainMenuLogic : MonoBehaviour {
 
 	public void CoinButton(){
 		try{
+			DGlobal.Instance.returnScene = "MainMenu";
 			PlaySingle (sndClick);
 			nextScene = "Store";
 			StartCoroutine ("ExecuteLoadLevel");

@@ -209,11 +209,11 @@ public class StageSelect : MonoBehaviour {
 		PlaySingle (sndUnblock);
 		if (PlayerPrefs.GetInt ("Stage" + (IdUnblockStage - 1), 0) == 1) {
 			// ya la pago una vez habilito pero sin restar al usuario el precio				
-			DGlobal.Instance.enemyUnlocked [(idStageSelected - 1)] = true;
+			DGlobal.Instance.levelUnlocked [(idStageSelected - 1)] = true;
 
 		} else {
 			PlayerPrefs.SetInt ("Stage" + (idStageSelected - 1), 1);
-			DGlobal.Instance.enemyUnlocked [(idStageSelected - 1)] = true;
+			DGlobal.Instance.levelUnlocked [(idStageSelected - 1)] = true;
 			int cader = PlayerPrefs.GetInt ("Monedas", 10);
 			int cost = levelPrice [(idStageSelected - 1)];
 			cader = cader - cost;
