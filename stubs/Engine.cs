@@ -38,7 +38,7 @@ namespace UnityStandIn
         /// <summary>Starts from a clean engine: no objects, prefs, coroutines, keys, lines or ad.</summary>
         public static void Reset()
         {
-            foreach (var o in Objects.ToArray())
+            foreach (var o in Objects.Where(o => o.transform.parent == null).ToArray())
                 Object.Destroy(o);
             routines.Clear();
             Lines.Clear();
