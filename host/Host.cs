@@ -73,7 +73,8 @@ public static class Host
                     return Usage;
             }
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException
+            || e is System.Reflection.TargetParameterCountException)
         {
             return "cannot do \"" + line + "\": " + e.Message + "\n" + Usage;
         }

@@ -81,7 +81,7 @@ public class FightTests
         var screen = Play.Then(KnockOut);
         Assert.Contains("CanvasGameWin: \"Has ganado!\"\n  TextoPuntosGanados: \"has ganado 8 monedas\"", screen);
         Assert.Equal(18, Play.Coins);
-        Assert.Contains("CanvasGameWin", Play.Then("wait 101"));
+        Assert.Contains("CanvasGameWin", Play.Then("key A", "key Escape", "key Escape", "wait 101"));
         Assert.Equal(18, Play.Coins);
 
         for (var round = 2; round <= 3; round++)
@@ -135,12 +135,15 @@ public class FightTests
     public void EscapePausesTheFightAndItsTimer()
     {
         Play.Fight();
-        var screen = Play.Then("wait 5", "key Escape");
+        // Escape and A in the round's intro do nothing
+        var screen = Play.Then("key Escape", "key A", "wait 5", "key Escape");
         Assert.Contains("CanvasPause: \"Pausa\"", screen);
         Assert.DoesNotContain("CanvasGameUI", screen);
         var seconds = DGameLogic.instance.seconds;
-        Play.Then("wait 3");
+        var life = DFighter.instance.PlayerLife;
+        Play.Then("key A", "wait 3");
         Assert.Equal(seconds, DGameLogic.instance.seconds);
+        Assert.Equal((60f, life), (DEnemy.instance.EnemyLife, DFighter.instance.PlayerLife));
         screen = Play.Then("key Escape");
         Assert.DoesNotContain("CanvasPause", screen);
         Assert.Contains("CanvasGameUI", screen);

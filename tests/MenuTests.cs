@@ -35,7 +35,8 @@ public class MenuTests
     [Fact]
     public void PlayGoesToTheFighterSelect()
     {
-        Assert.StartsWith("== SelectFighter ==", Play.From("click MainMenuLogic.GotoScene"));
+        Assert.StartsWith("cannot do \"click MainMenuLogic.GotoScene 3\"", Play.From("click MainMenuLogic.GotoScene 3"));
+        Assert.StartsWith("== SelectFighter ==", Play.Then("click MainMenuLogic.GotoScene"));
     }
 
     [Fact]

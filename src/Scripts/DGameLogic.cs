@@ -206,7 +206,7 @@ public class DGameLogic : MonoBehaviour
 
         lastEnemyLife = DEnemy.instance.EnemyLife;
 
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !showRoundMode && !GameOverMode && !GameWinMode)
         {
             if (GamePause)
                 OcultarDialogoPausa();
@@ -215,23 +215,24 @@ public class DGameLogic : MonoBehaviour
         }
 
         // KEY CONTROL
+        bool enPelea = !showRoundMode && !GamePause && !GameOverMode && !GameWinMode;
 
-        if (Input.GetKeyDown(KeyCode.A))
+        if (enPelea && Input.GetKeyDown(KeyCode.A))
         {
             punchL();
         }
 
-        if (Input.GetKeyDown(KeyCode.S))
+        if (enPelea && Input.GetKeyDown(KeyCode.S))
         {
             punchLowL();
         }
 
-        if (Input.GetKeyDown(KeyCode.D))
+        if (enPelea && Input.GetKeyDown(KeyCode.D))
         {
             punchLowR();
         }
 
-        if (Input.GetKeyDown(KeyCode.F))
+        if (enPelea && Input.GetKeyDown(KeyCode.F))
         {
             punchR();
         }
@@ -542,6 +543,9 @@ public class DGameLogic : MonoBehaviour
 
     public void reducePlayerLife()
     {
+        if (showRoundMode || GamePause || GameOverMode || GameWinMode)
+            return;
+
         if (DFighter.instance.getIsBlocking())
         {
             instance.PlaySingle(sfxPunchFail);
