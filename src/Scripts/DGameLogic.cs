@@ -215,24 +215,23 @@ public class DGameLogic : MonoBehaviour
         }
 
         // KEY CONTROL
-        bool enPelea = !showRoundMode && !GamePause && !GameOverMode && !GameWinMode;
 
-        if (enPelea && Input.GetKeyDown(KeyCode.A))
+        if (enPelea() && Input.GetKeyDown(KeyCode.A))
         {
             punchL();
         }
 
-        if (enPelea && Input.GetKeyDown(KeyCode.S))
+        if (enPelea() && Input.GetKeyDown(KeyCode.S))
         {
             punchLowL();
         }
 
-        if (enPelea && Input.GetKeyDown(KeyCode.D))
+        if (enPelea() && Input.GetKeyDown(KeyCode.D))
         {
             punchLowR();
         }
 
-        if (enPelea && Input.GetKeyDown(KeyCode.F))
+        if (enPelea() && Input.GetKeyDown(KeyCode.F))
         {
             punchR();
         }
@@ -543,7 +542,7 @@ public class DGameLogic : MonoBehaviour
 
     public void reducePlayerLife()
     {
-        if (showRoundMode || GamePause || GameOverMode || GameWinMode)
+        if (!enPelea())
             return;
 
         if (DFighter.instance.getIsBlocking())
@@ -768,6 +767,11 @@ public class DGameLogic : MonoBehaviour
         {
             Debug.Log(e.ToString());
         }
+    }
+
+    bool enPelea()
+    {
+        return !showRoundMode && !GamePause && !GameOverMode && !GameWinMode;
     }
 
     public bool getShowRoundMode()
