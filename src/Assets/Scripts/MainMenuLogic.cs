@@ -226,12 +226,12 @@ public class MainMenuLogic : MonoBehaviour {
 		case ShowResult.Finished:
 			Debug.Log("The ad was successfully shown.");
 			int regalo = 20;
-			int cader = PlayerPrefs.GetInt ("Monedas", 10);
-			cader = cader + regalo;
-			PlayerPrefs.SetInt ("Monedas", cader);
+			int monedas = PlayerPrefs.GetInt ("Monedas", 10);
+			monedas = monedas + regalo;
+			PlayerPrefs.SetInt ("Monedas", monedas);
 
 			//actualiza el boton 
-			cantMonedas = cader;
+			cantMonedas = monedas;
 			btnMonedas.transform.Find ("Text").GetComponentInChildren<Text> ().text = " " + cantMonedas;
 			CanvasDialogAds.SetActive (false);
 

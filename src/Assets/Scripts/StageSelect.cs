@@ -214,13 +214,13 @@ public class StageSelect : MonoBehaviour {
 		} else {
 			PlayerPrefs.SetInt ("Stage" + (idStageSelected - 1), 1);
 			DGlobal.Instance.levelUnlocked [(idStageSelected - 1)] = true;
-			int cader = PlayerPrefs.GetInt ("Monedas", 10);
+			int monedas = PlayerPrefs.GetInt ("Monedas", 10);
 			int cost = levelPrice [(idStageSelected - 1)];
-			cader = cader - cost;
-			PlayerPrefs.SetInt ("Monedas", cader);
-			cantMonedas = cader;
+			monedas = monedas - cost;
+			PlayerPrefs.SetInt ("Monedas", monedas);
+			cantMonedas = monedas;
 			//actualiza el boton 
-			btnMonedas.transform.Find ("Text").GetComponentInChildren<Text> ().text = " " + cader;
+			btnMonedas.transform.Find ("Text").GetComponentInChildren<Text> ().text = " " + monedas;
 		}
 
 	}
