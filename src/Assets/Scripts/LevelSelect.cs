@@ -219,7 +219,7 @@ public class LevelSelect : MonoBehaviour
 
                 PlaySingle(sndClickFail);
 
-                textoPrecioDesbloqueo.text = "" + enemyPrice[enemyID - 1]; ;
+                textoPrecioDesbloqueo.text = "" + enemyPrice[enemyID - 1];
 
                 if (cantMonedas < enemyPrice[enemyID - 1])
                 {

@@ -53,7 +53,6 @@ public class MainMenuLogic : MonoBehaviour {
 		cantMonedas = PlayerPrefs.GetInt ("Monedas", 10);
 		btnMonedas.transform.Find ("Text").GetComponentInChildren<Text> ().text = " " + cantMonedas;
 
-		string cookieAlert = DGlobal.Instance.StringActiveBetweenScenes;
 		textoDebug.text = "";
 
 		DGlobal.Instance.enemyUnlocked = new bool[8];
