@@ -572,7 +572,7 @@ public class DGameLogic : MonoBehaviour
             float ScalaX = LifeBarPlayerImage_Base.rectTransform.rect.width / DFighter.instance.PlayerMaxLife * DFighter.instance.PlayerLife;
             float centro = ScalaX / 2;
 
-            LifeBarPlayerImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0 + (1 * centro), 0);
+            LifeBarPlayerImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(centro, 0);
             LifeBarPlayerImage.GetComponent<RectTransform>().sizeDelta = new Vector2(ScalaX, LifeBarPlayerImage_Base.rectTransform.rect.height);
         }
         catch (Exception e)
@@ -630,7 +630,7 @@ public class DGameLogic : MonoBehaviour
             float ScalaX = LifeBarEnemyImage_Base.rectTransform.rect.width / DEnemy.instance.EnemyMaxLife * DEnemy.instance.EnemyLife;
             float centro = ScalaX / 2;
 
-            LifeBarEnemyImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0 + (-1 * centro), 0);
+            LifeBarEnemyImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(-centro, 0);
             LifeBarEnemyImage.GetComponent<RectTransform>().sizeDelta = new Vector2(ScalaX, LifeBarEnemyImage_Base.rectTransform.rect.height);
         }
         catch (Exception e)
