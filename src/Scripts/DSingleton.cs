@@ -9,8 +9,7 @@ public class DSingleton<T> : MonoBehaviour where T : DSingleton<T>
         {
             if (!_mInstance)
             {
-                System.Type aType = typeof(T);
-                T[] aArr = FindSceneObjectsOfType(aType) as T[];
+                T[] aArr = FindSceneObjectsOfType(typeof(T)) as T[];
                 if (aArr.Length > 0)
                 {
                     if (aArr.Length == 1)
