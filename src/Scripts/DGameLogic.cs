@@ -496,7 +496,7 @@ public class DGameLogic : MonoBehaviour
             InitEnemyLife();
             InitPlayerLife();
             StartCoroutine(playRoundSound());
-            DEnemy.instance.restarEnemy();
+            DEnemy.instance.restartEnemy();
         }
         else
         {

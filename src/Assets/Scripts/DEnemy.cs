@@ -117,7 +117,7 @@ public class DEnemy : MonoBehaviour
         this.fightMode = false;
     }
 
-    public void restarEnemy()
+    public void restartEnemy()
     {
         try
         {
